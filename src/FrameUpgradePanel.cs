@@ -1,0 +1,67 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class FrameUpgradePanel : MonoBehaviour {
+
+    private TileHandler currTileHandler;
+
+    public Text textName;
+
+    
+    public Text textUpgradeCostGold;
+    public Text textUpgradeCostWood;
+    public Text textUpgradeCostFood;
+    public Text textUpgradeCostCrystal;
+
+    public Text textProductionGold;
+    public Text textProductionWood;
+    public Text textProductionFood;
+    public Text textProductionCrystal;
+
+    public Text textLevel;
+
+    public Button buttonLevel;
+
+
+
+    private void SetDataToUI()
+    {
+        ConstObjects.Object obj = currTileHandler.GetObjectId();
+
+        this.textName.text = ObjectInfo.GetName(obj);
+
+        
+        this.textUpgradeCostGold.text = ObjectInfo.GetBuildCostGold(obj).ToString();
+        this.textUpgradeCostWood.text = ObjectInfo.GetBuildCostWood(obj).ToString();
+        this.textUpgradeCostFood.text = ObjectInfo.GetBuildCostFood(obj).ToString();
+        this.textUpgradeCostCrystal.text = ObjectInfo.GetBuildCostCrystal(obj).ToString();
+
+        this.textLevel.text = ObjectInfo.GetLevel(obj).ToString();
+
+    }
+
+    void Awake() {
+
+    }
+	void Start () {
+        this.buttonLevel.onClick.AddListener(DoUpgrade);
+        this.gameObject.SetActive(false);
+    }
+	
+	void Update () {
+		
+	}
+
+    public void SetData(TileHandler tileHandler)
+    {
+        this.currTileHandler = tileHandler;
+        SetDataToUI();
+    }
+
+    public void DoUpgrade()
+    {
+        currTileHandler.GetTileActionHandler().PlaceObject(ObjectInfo.GetUpgradeObjId(currTileHandler.objectId), this.currTileHandler.GetX(), this.currTileHandler.GetY());
+        SetDataToUI();
+    } 
+
+}
