@@ -8,6 +8,7 @@ public class NetworkClientManager : MonoBehaviour
     NetworkClient client;
 
     public MultiplayerLobbyController lobbyController;
+    public string serverAddress = "10.0.0.16";
 
     private void StartClient()
     {
@@ -24,7 +25,7 @@ public class NetworkClientManager : MonoBehaviour
         client.RegisterHandler(ConstMessages.MSGTYPE_USERDATA_REGISTER_SUCCESS, OnReceiveRegisterSuccess);                          //Client receive message that register was successful
         client.RegisterHandler(ConstMessages.MSGTYPE_USERDATA_REGISTER_FAILED, OnReceiveRegisterFailed);                            //Client receive message that register has failed
         client.Configure(config, 10);
-        client.Connect("10.0.0.16", 7070);
+        client.Connect(serverAddress, 7070);
 
         Debug.Log("[Client] Client started!");
     }
@@ -66,6 +67,7 @@ public class NetworkClientManager : MonoBehaviour
     public void OnReceiveLoginFailed(NetworkMessage netMsg)                                                  //On message: Client receive message that login has failed
     {
         Debug.Log("[Client] Received failed login from server");
+        lobbyController.LoginFailed();
     }
 
     public void OnReceiveRegisterSuccess(NetworkMessage netMsg)                                             //On message: Client receive message that register was successful

@@ -124,30 +124,30 @@ public static class ObjectInfo
         //                                                                                                        Wood
         //                                                                                                              Food
         //                                                                                                                      Crystal
-        info[(int)ConstObjects.Object.Road].costGold        =       2;          //ROAD
-        info[(int)ConstObjects.Object.Townhall].costGold    =      40;          //TOWNHALL
+        info[(int)ConstObjects.Object.Road_All].costGold        =       2;          //ROAD
+        info[(int)ConstObjects.Object.Townhall_01].costGold    =      40;          //TOWNHALL
         info[(int)ConstObjects.Object.House_01].costGold    =       2;          //HOUSE1
         info[(int)ConstObjects.Object.House_02].costGold    =      40;          //HOUSE2
-        info[(int)ConstObjects.Object.Woodcutter].costGold  =       4;          //WOODCUTTER
-        info[(int)ConstObjects.Object.Wood].costGold        =       2;          //WOOD
-        info[(int)ConstObjects.Object.Mill].costGold        =       8;          //MILL
-        info[(int)ConstObjects.Object.Wheat].costGold       =       1;          //WHEAT
-        info[(int)ConstObjects.Object.Fishery].costGold     =       3;          //FISHERY
+        info[(int)ConstObjects.Object.Woodcutter_01].costGold  =       4;          //WOODCUTTER
+        info[(int)ConstObjects.Object.Wood_01].costGold        =       2;          //WOOD
+        info[(int)ConstObjects.Object.Mill_01].costGold        =       8;          //MILL
+        info[(int)ConstObjects.Object.Wheat_01].costGold       =       1;          //WHEAT
+        info[(int)ConstObjects.Object.Fishery_01].costGold     =       3;          //FISHERY
 
                                                             
-        info[(int)ConstObjects.Object.Townhall].costWood    =     200;          //TOWNHALL
+        info[(int)ConstObjects.Object.Townhall_01].costWood    =     200;          //TOWNHALL
         info[(int)ConstObjects.Object.House_01].costWood    =       5;          //HOUSE1
         info[(int)ConstObjects.Object.House_02].costWood    =      35;          //HOUSE2
                                                             
-        info[(int)ConstObjects.Object.Mill].costWood        =       8;          //MILL
-        info[(int)ConstObjects.Object.Wheat].costWood       =       1;          //WHEAT
-        info[(int)ConstObjects.Object.Fishery].costWood     =       7;          //FISHERY
+        info[(int)ConstObjects.Object.Mill_01].costWood        =       8;          //MILL
+        info[(int)ConstObjects.Object.Wheat_01].costWood       =       1;          //WHEAT
+        info[(int)ConstObjects.Object.Fishery_01].costWood     =       7;          //FISHERY
     
-        info[(int)ConstObjects.Object.Townhall].costFood    =     450;          //TOWNHALL
+        info[(int)ConstObjects.Object.Townhall_01].costFood    =     450;          //TOWNHALL
         info[(int)ConstObjects.Object.House_01].costFood    =       2;          //HOUSE1
         info[(int)ConstObjects.Object.House_02].costFood    =      25;          //HOUSE2
 
-        info[(int)ConstObjects.Object.Townhall].costCrystal =      20;          //TOWNHALL
+        info[(int)ConstObjects.Object.Townhall_01].costCrystal =      20;          //TOWNHALL
         //#####################################################################################################################################
 
 
@@ -160,61 +160,61 @@ public static class ObjectInfo
         //                                                                                                        Wood
         //                                                                                                              Food
         //                                                                                                                      Crystal
-        info[(int)ConstObjects.Object.Townhall].prodGold    =       3;          //TOWNHALL
+        info[(int)ConstObjects.Object.Townhall_01].prodGold    =       3;          //TOWNHALL
         info[(int)ConstObjects.Object.House_01].prodGold    =       1;          //HOUSE1
         info[(int)ConstObjects.Object.House_02].prodGold    =       5;          //HOUSE2
 
-        info[(int)ConstObjects.Object.Wood].prodWood        =       1;          //WOOD
+        info[(int)ConstObjects.Object.Wood_01].prodWood        =       1;          //WOOD
 
-        info[(int)ConstObjects.Object.Wheat].prodFood       =       1;          //WHEAT
-        info[(int)ConstObjects.Object.Fishery].prodFood     =       2;          //FISHERY
+        info[(int)ConstObjects.Object.Wheat_01].prodFood       =       1;          //WHEAT
+        info[(int)ConstObjects.Object.Fishery_01].prodFood     =       2;          //FISHERY
         //#####################################################################################################################################
 
 
 
         //#################################################### BUILD ON TILES #################################################################
 
-        info[(int) ConstObjects.Object.Road].buildAllowedOnGrass        = true;
-        info[(int) ConstObjects.Object.Townhall].buildAllowedOnGrass    = true;
+        info[(int) ConstObjects.Object.Road_All].buildAllowedOnGrass        = true;
+        info[(int) ConstObjects.Object.Townhall_01].buildAllowedOnGrass    = true;
         info[(int) ConstObjects.Object.House_01].buildAllowedOnGrass    = true;
-        info[(int) ConstObjects.Object.Woodcutter].buildAllowedOnGrass  = true;
-        info[(int) ConstObjects.Object.Wood].buildAllowedOnGrass        = true;
-        info[(int) ConstObjects.Object.Mill].buildAllowedOnGrass        = true;
-        info[(int) ConstObjects.Object.Wheat].buildAllowedOnGrass       = true;
+        info[(int) ConstObjects.Object.Woodcutter_01].buildAllowedOnGrass  = true;
+        info[(int) ConstObjects.Object.Wood_01].buildAllowedOnGrass        = true;
+        info[(int) ConstObjects.Object.Mill_01].buildAllowedOnGrass        = true;
+        info[(int) ConstObjects.Object.Wheat_01].buildAllowedOnGrass       = true;
 
-        info[(int) ConstObjects.Object.Road].buildAllowedOnMud        = true;
-        info[(int) ConstObjects.Object.Townhall].buildAllowedOnMud    = true;
+        info[(int) ConstObjects.Object.Road_All].buildAllowedOnMud        = true;
+        info[(int) ConstObjects.Object.Townhall_01].buildAllowedOnMud    = true;
         info[(int) ConstObjects.Object.House_01].buildAllowedOnMud    = true;
-        info[(int) ConstObjects.Object.Woodcutter].buildAllowedOnMud  = true;
-        info[(int) ConstObjects.Object.Mill].buildAllowedOnMud        = true;
+        info[(int) ConstObjects.Object.Woodcutter_01].buildAllowedOnMud  = true;
+        info[(int) ConstObjects.Object.Mill_01].buildAllowedOnMud        = true;
 
-        info[(int) ConstObjects.Object.Fishery].buildAllowedOnWater   = true;
+        info[(int) ConstObjects.Object.Fishery_01].buildAllowedOnWater   = true;
 
-        info[(int) ConstObjects.Object.Road].buildAllowedOnDesert        = true;
-        info[(int) ConstObjects.Object.Townhall].buildAllowedOnDesert    = true;
+        info[(int) ConstObjects.Object.Road_All].buildAllowedOnDesert        = true;
+        info[(int) ConstObjects.Object.Townhall_01].buildAllowedOnDesert    = true;
         info[(int) ConstObjects.Object.House_01].buildAllowedOnDesert    = true;
-        info[(int) ConstObjects.Object.Woodcutter].buildAllowedOnDesert  = true;
-        info[(int) ConstObjects.Object.Mill].buildAllowedOnDesert        = true;
+        info[(int) ConstObjects.Object.Woodcutter_01].buildAllowedOnDesert  = true;
+        info[(int) ConstObjects.Object.Mill_01].buildAllowedOnDesert        = true;
 
 
 
         info[(int) ConstObjects.Object.Empty].isDestructable        = false;
-        info[(int) ConstObjects.Object.Townhall].buildAllowedOnDesert    = false;
+        info[(int) ConstObjects.Object.Townhall_01].buildAllowedOnDesert    = false;
         //#####################################################################################################################################
 
 
         //####################################################### FLAGS #######################################################################
 
-        for (int index = (int) ConstObjects.Object.Empty + 1; index < (int) ConstObjects.Object.Townhall; index++)
+        for (int index = (int) ConstObjects.Object.Empty + 1; index < (int) ConstObjects.Object.Townhall_01; index++)
         {
             info[index].isRoad = true;
         }
 
-        info[(int) ConstObjects.Object.Woodcutter].isFarm               = true;
-        info[(int) ConstObjects.Object.Mill].isFarm                     = true;
+        info[(int) ConstObjects.Object.Woodcutter_01].isFarm               = true;
+        info[(int) ConstObjects.Object.Mill_01].isFarm                     = true;
 
-        info[(int) ConstObjects.Object.Wood].isFarmable                 = true;
-        info[(int) ConstObjects.Object.Wheat].isFarmable                = true;
+        info[(int) ConstObjects.Object.Wood_01].isFarmable                 = true;
+        info[(int) ConstObjects.Object.Wheat_01].isFarmable                = true;
 
 
         //#####################################################################################################################################
@@ -223,25 +223,25 @@ public static class ObjectInfo
 
         //#################################################### NAME/DESCR #####################################################################
         
-        info[(int) ConstObjects.Object.Road].name       = "Road";
-        info[(int) ConstObjects.Object.Townhall].name   = "Townhall";
+        info[(int) ConstObjects.Object.Road_All].name       = "Road";
+        info[(int) ConstObjects.Object.Townhall_01].name   = "Townhall";
         info[(int) ConstObjects.Object.House_01].name   = "House";
         info[(int) ConstObjects.Object.House_02].name   = "Residence";
-        info[(int) ConstObjects.Object.Woodcutter].name = "Woodcutter";
-        info[(int) ConstObjects.Object.Wood].name       = "Wood";
-        info[(int) ConstObjects.Object.Mill].name       = "Mill";
-        info[(int) ConstObjects.Object.Wheat].name      = "Wheat";
-        info[(int) ConstObjects.Object.Fishery].name    = "Fishery";
+        info[(int) ConstObjects.Object.Woodcutter_01].name = "Woodcutter";
+        info[(int) ConstObjects.Object.Wood_01].name       = "Wood";
+        info[(int) ConstObjects.Object.Mill_01].name       = "Mill";
+        info[(int) ConstObjects.Object.Wheat_01].name      = "Wheat";
+        info[(int) ConstObjects.Object.Fishery_01].name    = "Fishery";
 
-        info[(int) ConstObjects.Object.Road].description       = "Only buildings connected to the townhall will produce goods.";
-        info[(int) ConstObjects.Object.Townhall].description   = "Every town needs a townhall. It is the foundation of your city. Also produces a small amount of gold if connected to a road.";
+        info[(int) ConstObjects.Object.Road_All].description       = "Only buildings connected to the townhall will produce goods.";
+        info[(int) ConstObjects.Object.Townhall_01].description   = "Every town needs a townhall. It is the foundation of your city. Also produces a small amount of gold if connected to a road.";
         info[(int) ConstObjects.Object.House_01].description   = "Houses produce gold.";
         info[(int) ConstObjects.Object.House_02].description   = "Fancier home for your citizens. Also produces more gold.";
-        info[(int) ConstObjects.Object.Woodcutter].description = "Woodcutters produce wood, but they need trees around them to produce efficiently.";
-        info[(int) ConstObjects.Object.Wood].description       = "Is used by the woodcutter to produce the ressource wood.";
-        info[(int) ConstObjects.Object.Mill].description       = "Mills produce food using surrounding wheat.";
-        info[(int) ConstObjects.Object.Wheat].description      = "Is used by the mill to produce food for the people.";
-        info[(int) ConstObjects.Object.Fishery].description    = "Generates food over time. Can only be placed on water.";
+        info[(int) ConstObjects.Object.Woodcutter_01].description = "Woodcutters produce wood, but they need trees around them to produce efficiently.";
+        info[(int) ConstObjects.Object.Wood_01].description       = "Is used by the woodcutter to produce the ressource wood.";
+        info[(int) ConstObjects.Object.Mill_01].description       = "Mills produce food using surrounding wheat.";
+        info[(int) ConstObjects.Object.Wheat_01].description      = "Is used by the mill to produce food for the people.";
+        info[(int) ConstObjects.Object.Fishery_01].description    = "Generates food over time. Can only be placed on water.";
         //#####################################################################################################################################
 
 

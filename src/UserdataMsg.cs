@@ -15,4 +15,14 @@ public class UserdataMsg : MessageBase
         this.userdata.username = username;
         this.userdata.password = password;
     }
+
+    public override void Serialize(NetworkWriter writer)
+    {
+        Unity.GeneratedNetworkCode._WriteUserdata_None(writer, userdata);
+    }
+
+    public override void Deserialize(NetworkReader reader)
+    {
+        userdata = Unity.GeneratedNetworkCode._ReadUserdata_None(reader);
+    }
 }
