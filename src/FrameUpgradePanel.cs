@@ -31,10 +31,16 @@ public class FrameUpgradePanel : MonoBehaviour {
         this.textName.text = ObjectInfo.GetName(obj);
 
         
-        this.textUpgradeCostGold.text = ObjectInfo.GetBuildCostGold(obj).ToString();
-        this.textUpgradeCostWood.text = ObjectInfo.GetBuildCostWood(obj).ToString();
-        this.textUpgradeCostFood.text = ObjectInfo.GetBuildCostFood(obj).ToString();
-        this.textUpgradeCostCrystal.text = ObjectInfo.GetBuildCostCrystal(obj).ToString();
+        ConstObjects.Object upgradeObj = ObjectInfo.GetUpgradeObjId(obj);
+        this.textUpgradeCostGold.text = ObjectInfo.GetBuildCostGold(upgradeObj).ToString();
+        this.textUpgradeCostWood.text = ObjectInfo.GetBuildCostWood(upgradeObj).ToString();
+        this.textUpgradeCostFood.text = ObjectInfo.GetBuildCostFood(upgradeObj).ToString();
+        this.textUpgradeCostCrystal.text = ObjectInfo.GetBuildCostCrystal(upgradeObj).ToString();
+
+        this.textProductionGold.text = ObjectInfo.GetProductionGold(obj).ToString();
+        this.textProductionWood.text = ObjectInfo.GetProductionWood(obj).ToString();
+        this.textProductionFood.text = ObjectInfo.GetProductionFood(obj).ToString();
+        this.textProductionCrystal.text = ObjectInfo.GetProductionCrystal(obj).ToString();
 
         this.textLevel.text = ObjectInfo.GetLevel(obj).ToString();
 
@@ -60,7 +66,10 @@ public class FrameUpgradePanel : MonoBehaviour {
 
     public void DoUpgrade()
     {
-        currTileHandler.GetTileActionHandler().PlaceObject(ObjectInfo.GetUpgradeObjId(currTileHandler.objectId), this.currTileHandler.GetX(), this.currTileHandler.GetY());
+        if (ObjectInfo.IsUpgradeAllowed(currTileHandler.objectId))
+        {
+            currTileHandler.GetTileActionHandler().PlaceObject(ObjectInfo.GetUpgradeObjId(currTileHandler.objectId), this.currTileHandler.GetX(), this.currTileHandler.GetY());
+        }
         SetDataToUI();
     } 
 
