@@ -128,8 +128,15 @@ public sealed class NetworkTests : IClassFixture<ServerProcess>, IDisposable
         Until("[Client] Received connectionrefresh from server", 15);
         Stopwatch clock = Stopwatch.StartNew();
         server.process.StandardInput.WriteLine("show LogText");
-        while (!server.output.ToString().Contains("Send request for refreshing the connection to all clients."))
+        while (true)
         {
+            lock (server.output)
+            {
+                if (server.output.ToString().Contains("Send request for refreshing the connection to all clients."))
+                {
+                    break;
+                }
+            }
             Assert.True(clock.Elapsed.TotalSeconds < 5, "No refresh in the server log");
             Thread.Sleep(50);
         }

@@ -210,7 +210,6 @@ namespace UnityEngine
         public new string name
         {
             get { return gameObject.name; }
-            set { gameObject.name = value; }
         }
 
         public void Translate(float x, float y, float z)

@@ -27,11 +27,6 @@ namespace UnityEngine
         {
             return (a - b).magnitude;
         }
-
-        public override string ToString()
-        {
-            return "(" + x + ", " + y + ")";
-        }
     }
 
     public struct Vector3

@@ -21,8 +21,6 @@ namespace UnityEngine.Networking
 
     public enum QosType
     {
-        Reliable,
-        Unreliable,
         ReliableSequenced,
         UnreliableSequenced
     }

@@ -124,9 +124,7 @@ namespace UnityEngine
 
     public enum FilterMode
     {
-        Point,
-        Bilinear,
-        Trilinear
+        Point
     }
 
     public class Texture2D : Object
