@@ -302,16 +302,16 @@ namespace UnityEngine
             {
                 action();
             }
-            List<MonoBehaviour> toStart;
-            while ((toStart = Running().Where(b => !b.started).ToList()).Count > 0)
+            List<MonoBehaviour> running;
+            while ((running = Running()).Any(b => !b.started))
             {
-                foreach (MonoBehaviour b in toStart)
+                foreach (MonoBehaviour b in running.Where(b => !b.started))
                 {
                     b.started = true;
                     Call(b, "Start");
                 }
             }
-            foreach (MonoBehaviour b in Running())
+            foreach (MonoBehaviour b in running)
             {
                 if (b.gameObject.activeInHierarchy)
                 {
