@@ -1,7 +1,12 @@
+using System;
 using System.IO;
+using System.Security.Cryptography;
+using System.Text;
 
 public static class AuthentificationController
 {
+    private const string HashPrefix = "$pbkdf2$";
+
     private static string GetSavePath(string username)
     {
         return UnityEngine.Application.persistentDataPath + "/Ressources/Users/" + username + ".dat";
@@ -11,6 +16,7 @@ public static class AuthentificationController
     {
         if (IsValid(userdata))
         {
+            userdata.password = HashPassword(userdata.password, RandomNumberGenerator.GetBytes(16));
             string json = UnityEngine.JsonUtility.ToJson(userdata);
             File.WriteAllText(GetSavePath(userdata.username), json);
             return true;
@@ -32,6 +38,22 @@ public static class AuthentificationController
         return false;
     }
 
+    private static string HashPassword(string password, byte[] salt)
+    {
+        byte[] hash = Rfc2898DeriveBytes.Pbkdf2(password, salt, 100000, HashAlgorithmName.SHA256, 32);
+        return HashPrefix + Convert.ToBase64String(salt) + "$" + Convert.ToBase64String(hash);
+    }
+
+    private static bool PasswordMatches(string stored, string password)
+    {
+        if (!stored.StartsWith(HashPrefix))
+        {
+            return stored == password; // saved before passwords were hashed
+        }
+        byte[] salt = Convert.FromBase64String(stored.Substring(HashPrefix.Length).Split('$')[0]);
+        return CryptographicOperations.FixedTimeEquals(Encoding.UTF8.GetBytes(stored), Encoding.UTF8.GetBytes(HashPassword(password, salt)));
+    }
+
     private static bool IsValid(Userdata userdata)
     {
         return userdata.username != string.Empty && userdata.password != string.Empty;
@@ -48,7 +70,7 @@ public static class AuthentificationController
 
     public static bool Login(string username, string password, out Userdata userdata)
     {
-        if (Load(username, password, out userdata) && userdata != null && userdata.password == password)
+        if (Load(username, password, out userdata) && userdata != null && PasswordMatches(userdata.password, password))
         {
             return true;
         }

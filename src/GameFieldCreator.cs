@@ -35,7 +35,7 @@ public class GameFieldCreator
 
         for (int i = 0; i < amountKeyPositions; i++) 
         {
-            keyPositionArray[i] = new Vector2(UnityEngine.Random.Range(0, size - 1), UnityEngine.Random.Range(0, size - 1));
+            keyPositionArray[i] = new Vector2(UnityEngine.Random.Range(0, size), UnityEngine.Random.Range(0, size));
         }
 
         return keyPositionArray;

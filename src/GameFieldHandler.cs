@@ -45,7 +45,7 @@ public class GameFieldHandler : MonoBehaviour
 
     void IterateThroughRoadsRecursive(int x, int y, bool[,] visitedArray) 
     {
-        if (IsFieldValid(x, y))
+        if (IsFieldValid(x, y) && !visitedArray[x, y])
         {
             visitedArray[x, y] = true;
 

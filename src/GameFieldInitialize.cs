@@ -73,14 +73,18 @@ public class GameFieldInitialize : MonoBehaviour
 
     private void CreateTownHall(GameObject[,] tileArray)
     {
-        bool successful = false;
+        bool successful = true; // a map without grass has no place for the townhall
+        foreach (GameObject tileObj in tileArray)
+        {
+            successful = successful && !tileObj.GetComponent<TileHandler>().GroundIs(ConstGrounds.Ground.Tile_Grass);
+        }
         int width = tileArray.GetLength(0);
         int height = tileArray.GetLength(1);
 
         while (!successful)
         {
-            int randomWidth = Random.Range(0, width - 1);
-            int randomHeight = Random.Range(0, height - 1);
+            int randomWidth = Random.Range(0, width);
+            int randomHeight = Random.Range(0, height);
 
             TileHandler tile = tileArray[randomWidth, randomHeight].GetComponent<TileHandler>();
             if (tile.GroundIs(ConstGrounds.Ground.Tile_Grass)) // You should not be able to build houses next to or on the water or on a desert

@@ -50,6 +50,13 @@ public class MinimapController : MonoBehaviour
          mapgenObj = mapgenObject;
          gameFieldObjects = gameFieldCreator.Generate(mapgenObj.sizeOfGameFieldInt, mapgenObj.amountOfFieldsInt, mapgenObj.rateGrassInt, mapgenObj.rateWaterInt, mapgenObj.rateDesertInt, mapgenObj.rateMudInt);
 
+         Sprite oldSprite = transform.GetComponent<Image>().sprite;
+         if (oldSprite != null)
+         {
+             Destroy(oldSprite.texture);
+             Destroy(oldSprite);
+         }
+
          Texture2D newTexture = new Texture2D(mapgenObj.sizeOfGameFieldInt, mapgenObj.sizeOfGameFieldInt);
          Sprite newSprite = Sprite.Create(newTexture, new Rect(0, 0, mapgenObj.sizeOfGameFieldInt, mapgenObj.sizeOfGameFieldInt), new Vector2(0, 0));
          transform.GetComponent<Image>().sprite = newSprite;

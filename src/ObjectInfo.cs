@@ -199,7 +199,7 @@ public static class ObjectInfo
 
 
         info[(int) ConstObjects.Object.Empty].isDestructable        = false;
-        info[(int) ConstObjects.Object.Townhall_01].buildAllowedOnDesert    = false;
+        info[(int) ConstObjects.Object.Townhall_01].isDestructable    = false;
         //#####################################################################################################################################
 
 

@@ -76,9 +76,10 @@ public static class Savegame
         {
             BinaryFormatter bf = new BinaryFormatter();
             bf.Binder = new SaveBinder();
-            FileStream file = File.Open(GetSavePath(saveGameName), FileMode.Open);
-            save = (Save)bf.Deserialize(file);
-            file.Close();
+            using (FileStream file = File.Open(GetSavePath(saveGameName), FileMode.Open))
+            {
+                save = (Save)bf.Deserialize(file);
+            }
         }
         else 
         {

@@ -1,4 +1,6 @@
+using System;
 using System.IO;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 using static World;
@@ -62,6 +64,12 @@ public class GameTests
         Do("click ButtonPlay");
         Assert.True(File.Exists(Application.persistentDataPath + "/Ressources/Savegames/town.dat"));
         Assert.Equal(ConstParameters.MAP_SIZE * ConstParameters.MAP_SIZE, GameObject.Find("GameField").transform.childCount);
+        Load("Mapgen");
+        Do("type InputRateGrass 0");
+        Do("click ButtonGenerate");
+        Do("type InputMapName dry");
+        Assert.True(Task.Run(() => Do("click ButtonPlay")).Wait(TimeSpan.FromSeconds(30)));
+        Assert.NotNull(GameObject.Find("GameField"));
     }
 
     [Fact]
@@ -153,6 +161,8 @@ public class GameTests
         Assert.Contains("SpriteRenderer sprite= | TileObject", Do("show Tile_4_2"));
         Assert.Equal(ConstObjects.Object.Road_None, Tile(3, 2).objectId);
         Assert.Equal(ConstObjects.Object.Road_None, Tile(5, 2).objectId);
+        Do("click Tile_2_2");
+        Assert.Equal(ConstObjects.Object.Townhall_01, Tile(2, 2).objectId);
     }
 
     [Fact]
@@ -186,13 +196,15 @@ public class GameTests
         Build(2, (3, 3), (0, 0));
         Build(3, (4, 1));
         Build(4, (5, 0), (5, 1), (5, 2));
+        Build(0, (3, 1), (2, 1), (1, 1));
+        Build(2, (1, 2));
         string before = Do("show Sidebar");
-        Assert.Contains("TextGold | Text \"482\"", before);
-        Assert.Contains("TextWood | Text \"490\"", before);
+        Assert.Contains("TextGold | Text \"474\"", before);
+        Assert.Contains("TextWood | Text \"485\"", before);
         Frames(1, 10.5f);
         string after = Do("show Sidebar");
-        Assert.Contains("TextGold | Text \"486\"", after);
-        Assert.Contains("TextWood | Text \"493\"", after);
+        Assert.Contains("TextGold | Text \"479\"", after);
+        Assert.Contains("TextWood | Text \"488\"", after);
         Assert.Contains("TextTicker | Text \"10:00\"", after);
     }
 

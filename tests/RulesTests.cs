@@ -12,7 +12,7 @@ public class RulesTests
     [InlineData(ConstObjects.Object.Empty, ConstObjects.Object.House_01, ConstGrounds.Ground.Tile_Mud, true)]
     [InlineData(ConstObjects.Object.Empty, ConstObjects.Object.House_01, ConstGrounds.Ground.Tile_Water, false)]
     [InlineData(ConstObjects.Object.Empty, ConstObjects.Object.Fishery_01, ConstGrounds.Ground.Tile_Water, true)]
-    [InlineData(ConstObjects.Object.Empty, ConstObjects.Object.Townhall_01, ConstGrounds.Ground.Tile_Desert, false)]
+    [InlineData(ConstObjects.Object.Empty, ConstObjects.Object.Townhall_01, ConstGrounds.Ground.Tile_Desert, true)]
     [InlineData(ConstObjects.Object.Empty, ConstObjects.Object.Wood_01, ConstGrounds.Ground.Tile_Mud, false)]
     [InlineData(ConstObjects.Object.Wood_01, ConstObjects.Object.Road_All, ConstGrounds.Ground.Tile_Grass, false)]
     public void BuildRulesFollowGroundAndOccupiedTile(ConstObjects.Object existing, ConstObjects.Object newObj, ConstGrounds.Ground ground, bool allowed)
@@ -54,7 +54,8 @@ public class RulesTests
         Assert.False(AuthentificationController.Register("anna", "other", out _));
         Assert.False(AuthentificationController.Register(string.Empty, "pw", out _));
         Assert.True(AuthentificationController.Login("anna", "pw", out Userdata loggedIn));
-        Assert.Equal("pw", loggedIn.password);
+        Assert.Equal("anna", loggedIn.username);
+        Assert.DoesNotContain("\"pw\"", File.ReadAllText(Application.persistentDataPath + "/Ressources/Users/anna.dat"));
         Assert.False(AuthentificationController.Login("anna", "wrong", out Userdata refused));
         Assert.Null(refused);
         Assert.False(AuthentificationController.Login("bob", "pw", out _));

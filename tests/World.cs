@@ -40,12 +40,12 @@ public static class World
 
     /// <summary>
     /// A 6x6 savegame opened in the Game scene. Rows top to bottom, as the tiles are named (Tile_X_Y, Y = row):
-    /// one grass tile at (2,2) takes the townhall; grass in the last column, where the townhall is never put.
+    /// the one grass tile, (2,2), takes the townhall; then the last column, all but its last tile, turns to grass.
     /// </summary>
     public static void StartGame()
     {
         Load("MainMenu");
-        string[] rows = { "mmmmmg", "mmmmmg", "mmgmmg", "mmmmmg", "wmmmmg", "mmmmmm" };
+        string[] rows = { "mmmmmm", "mmmmmm", "mmgmmm", "mmmmmm", "wmmmmm", "mmmmmm" };
         GameFieldObject[,] field = new GameFieldObject[6, 6];
         for (int row = 0; row < 6; row++)
         {
@@ -59,6 +59,10 @@ public static class World
         PlayerPrefs.SetString("currentMap", "test");
         Engine.LoadScene("Game");
         Frames(2);
+        for (int y = 0; y < 5; y++)
+        {
+            Tile(5, y).SetGround(ConstGrounds.Ground.Tile_Grass);
+        }
     }
 
     public static TileHandler Tile(int x, int y)

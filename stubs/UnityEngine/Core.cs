@@ -13,6 +13,11 @@ namespace UnityEngine
     {
         public string name;
 
+        // Textures and sprites hold no native memory here: the garbage collector frees them.
+        public static void Destroy(Object obj)
+        {
+        }
+
         internal Object ShallowCopy()
         {
             return (Object)MemberwiseClone();
