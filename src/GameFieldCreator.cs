@@ -109,10 +109,10 @@ public class GameFieldCreator
         }
     }
 
-    public GameFieldObject[,] Generate(int size, int amountKeyFields, int rateGrass, int rateWater, int rateBeach, int rateMud) 
+    public GameFieldObject[,] Generate(int size, int amountKeyFields, int rateGrass, int rateWater, int rateDesert, int rateMud) 
     {
         Debug.Log("Start generating...");
-        SetKeyValues(size, amountKeyFields, rateGrass, rateWater, rateBeach, rateMud);
+        SetKeyValues(size, amountKeyFields, rateGrass, rateWater, rateDesert, rateMud);
         gameFieldObjects = GetGameFieldObjects();
         keyPositions = GetKeyPositions();
         keyGrounds = GetKeyGrounds();

@@ -82,7 +82,7 @@ public static class ObjectInfo
                 this.costCrystal = costCrystal;
             }
 
-            public void SetCost(bool buildAllowedOnGrass, bool buildAllowedOnMud, bool buildAllowedOnWater, bool buildAllowedOnDesert)
+            public void SetBuildAllowed(bool buildAllowedOnGrass, bool buildAllowedOnMud, bool buildAllowedOnWater, bool buildAllowedOnDesert)
             {
                 this.buildAllowedOnGrass = buildAllowedOnGrass;
                 this.buildAllowedOnMud = buildAllowedOnMud;
@@ -90,7 +90,7 @@ public static class ObjectInfo
                 this.buildAllowedOnDesert = buildAllowedOnDesert;
             }
         
-            public void SetIsDesctructable(bool isDestructable)
+            public void SetIsDestructable(bool isDestructable)
             {
                 this.isDestructable = isDestructable;
             }

@@ -6,28 +6,28 @@ public class TileActionHandler : MonoBehaviour
 
     private ConstObjects.Object GetStreetByNeighbours(bool top, bool right, bool bottom, bool left)
     {
-        int neighburs = 0;
+        int neighbours = 0;
         if (top)
         {
-            neighburs++;
+            neighbours++;
         }
 
         if (right)
         {
-            neighburs++;
+            neighbours++;
         }
 
         if (bottom)
         {
-            neighburs++;
+            neighbours++;
         }
 
         if (left)
         {
-            neighburs++;
+            neighbours++;
         }
 
-        switch (neighburs)
+        switch (neighbours)
         {
             case 0:
                 return ConstObjects.Object.Road_None;

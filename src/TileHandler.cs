@@ -102,7 +102,7 @@ public class TileHandler : MonoBehaviour, IPointerClickHandler
         return this.objectId;
     }
 
-    public ConstGrounds.Ground GetOGroundId()
+    public ConstGrounds.Ground GetGroundId()
     {
         return this.groundId;
     }
