@@ -62,24 +62,18 @@ public static class ConstObjects
 
     public static bool IsProduction(Object obj) 
     {
-        bool isProduction = false;
-        isProduction = obj.Equals(Object.Townhall_01) || obj.Equals(Object.House_01) || obj.Equals(Object.House_02) ||
+        return obj.Equals(Object.Townhall_01) || obj.Equals(Object.House_01) || obj.Equals(Object.House_02) ||
             obj.Equals(Object.Woodcutter_01) || obj.Equals(Object.Mill_01) || obj.Equals(Object.Fishery_01);
-        return isProduction;
     }
 
     public static bool IsWood(Object obj) 
     {
-        bool isWood = false;
-        isWood = obj.Equals(Object.Wood_01);
-        return isWood;
+        return obj.Equals(Object.Wood_01);
     }
 
     public static bool IsWheat(Object obj)
     {
-        bool isWheat = false;
-        isWheat = obj.Equals(Object.Wheat_01);
-        return isWheat;
+        return obj.Equals(Object.Wheat_01);
     }
 
     public static Group GetGroupId(Object objId)

@@ -16,15 +16,11 @@ public class SpriteLoader : MonoBehaviour
 
     public Sprite GetSprite(ConstObjects.Object obj)
     {
-        Sprite sprite;
-        sprite = Resources.Load<Sprite>("Sprites/Objects/" + obj);
-        return sprite;
+        return Resources.Load<Sprite>("Sprites/Objects/" + obj);
     }
 
     public Sprite GetSprite(ConstGrounds.Ground ground)
     {
-        Sprite sprite;
-        sprite = Resources.Load<Sprite>("Sprites/Grounds/" + ground);
-        return sprite;
+        return Resources.Load<Sprite>("Sprites/Grounds/" + ground);
     }
 }

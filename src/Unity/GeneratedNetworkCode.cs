@@ -1,9 +1,7 @@
-using System.Runtime.InteropServices;
 using UnityEngine.Networking;
 
 namespace Unity
 {
-    [StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
     public class GeneratedNetworkCode
     {
         public static void _WriteUserdata_None(NetworkWriter writer, Userdata value)
