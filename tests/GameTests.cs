@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using static World;
 
-/// <summary>The single-player jobs, each through the player's own scenes and commands.</summary>
+/// <summary>The single-player game, each action through the player's own scenes and commands.</summary>
 public class GameTests
 {
     [Fact]

@@ -5,7 +5,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules the jobs rest on: build rules, savegames, user accounts, map generation.</summary>
+/// <summary>The rules the game rests on: build rules, savegames, user accounts, map generation.</summary>
 public class RulesTests
 {
     [Theory]
